@@ -31,6 +31,9 @@ public class Gun : MonoBehaviour {
 	}
 
 	public virtual void fire(){
+		// The shot leaves launchAngle degrees above the line of aim; a negative angle about the right axis tips up.
+		Ammo shot = Instantiate(ammo, transform.position, transform.rotation);
+		shot.GetComponent<Rigidbody>().velocity = Quaternion.AngleAxis(-launchAngle, transform.right) * transform.forward * speed;
 	}
 	
 	public virtual float getRange(){

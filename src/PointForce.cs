@@ -90,7 +90,7 @@ public class PointForce : MonoBehaviour
 			Vector2 vertices2D = new Vector2(this.transform.position.x + vertices[i].x, this.transform.position.z + vertices[i].z);
 			// A positive value means the vertex is below the sampled surface. Vertex offsets are
 			// added to the position without the object's rotation or scale.
-			waterLvl[i] = (Mathf.PerlinNoise(vertices2D.x + (float) (counter + 1) / xSize + offset, vertices2D.y + (float) (counter + 1) / zSize + offset) * ySize) - (vertices[i].y + this.transform.position.y);
+			waterLvl[i] = (Mathf.PerlinNoise((vertices2D.x + counter) / xSize + offset, (vertices2D.y + counter) / zSize + offset) * ySize) - (vertices[i].y + this.transform.position.y);
 		}
 		return waterLvl;
 	}

@@ -20,9 +20,8 @@ public class PropelledShip : MonoBehaviour
 		// quickly.
 		rb.maxAngularVelocity = 1;
 		if(this.gameObject.tag == "Player") {
+			isPlayer = true;
 		}
-		// This assignment runs whatever the tag is.
-		isPlayer = true;
 	}
 	
 	void FixedUpdate() {

@@ -11,8 +11,6 @@ public class Targeting : MonoBehaviour {
 		Gun[] g = gameObject.GetComponentsInChildren<Gun>();
 		foreach(Gun gun in g){
 			guns.Add(gun);
-			// Origin is set only here, so guns keep the ship's starting position.
-			gun.origin = transform.position;
 		}
 	}
 
@@ -29,6 +27,7 @@ public class Targeting : MonoBehaviour {
 		if(target != null) {
 			foreach(Gun gun in guns){
 				gun.target = target.transform.position;
+				gun.origin = transform.position;
 				// Delay only counts down on frames where this gun did not fire.
 				if(!gun.shoot()){
 					gun.delay = gun.delay - Time.deltaTime;

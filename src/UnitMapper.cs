@@ -12,7 +12,7 @@ public class UnitMapper : MonoBehaviour {
 		Health[] ods = FindObjectsOfType<Health>();
 		foreach(Health d in ods) {
 			this.all.Add(d);
-			if(d.gameObject.tag != null) {
+			if(d.gameObject.tag == "Player") {
 				player = d.gameObject;
 			}
 		}

@@ -1,4 +1,4 @@
-// One test a job of the game, through its scripts joined as Unity would join them, on the engine stand-in.
+// One test a job of the game, through its scripts joined as the start joins them, on the engine stand-in.
 using System.Linq;
 using BigGustave;
 using UnityEngine;
@@ -65,6 +65,53 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void BodiesFloatOnTheSurfaceTheChunksShow() {
+		TerrainLoader loader = Water(new GameObject());
+		loader.increment = 0;
+		Run(1);
+		// Vertex 4 of the chunk at the origin stands at x 8, z 8.
+		float surface = Object.FindObjectsOfType<TerrainSection>()[0].mf.mesh.vertices[4].y;
+		Rigidbody under = Floater(loader, surface - 0.2f), above = Floater(loader, surface + 0.2f);
+		Run(2);
+		Assert.True(under.velocity.y > 0);
+		Assert.True(above.velocity.y < 0);
+	}
+
+	static Rigidbody Floater(TerrainLoader loader, float height) {
+		GameObject body = new GameObject();
+		body.transform.position = new Vector3(8, height, 8);
+		body.AddComponent<MeshFilter>().mesh.vertices = new[] { Vector3.zero };
+		Rigidbody rb = body.AddComponent<Rigidbody>();
+		rb.useGravity = false;
+		loader.things.Add(body.AddComponent<PointForce>());
+		return rb;
+	}
+
+	[Fact]
+	public void OnlyThePlayerShipObeysTheKeys() {
+		Ammo ammo = Scene.CannonBall();
+		GameObject player = Scene.Ship("Player", Vector3.zero, 0, ammo), other = Scene.Ship("Untagged", new Vector3(50, 0, 0), 0, ammo);
+		Run(25, KeyCode.W);
+		Assert.True(player.transform.position.z > 0.5f);
+		Assert.Equal(0, other.transform.position.z);
+		Run(25, KeyCode.D);
+		Assert.InRange(player.transform.eulerAngles.y, 5, 90);
+		Run(1, KeyCode.Z);
+		Assert.Equal(RigidbodyConstraints.None, player.GetComponent<Rigidbody>().constraints);
+	}
+
+	[Fact]
+	public void TiltsPastFifteenDegreesArePushedBack() {
+		GameObject ship = Scene.Ship("Untagged", Vector3.zero, 0, null);
+		Run(1);
+		ship.GetComponent<PropelledShip>().disableConstraints();
+		ship.transform.eulerAngles = new Vector3(30, 0, -30);
+		Run(1);
+		Vector3 spin = ship.GetComponent<Rigidbody>().angularVelocity;
+		Assert.True(spin.x < 0 && spin.z > 0, $"spin {spin}");
+	}
+
+	[Fact]
 	public void CameraSitsBehindOrbitsAndResets() {
 		GameObject ship = new GameObject();
 		ship.transform.position = new Vector3(10, 0, 10);
@@ -122,6 +169,24 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void ShipsFireAtTargetsInRangeOfWhereTheyAreUntilDefeated() {
+		Ammo ammo = Scene.CannonBall();
+		GameObject player = Scene.Ship("Player", new Vector3(0, 0, -50), 0, ammo), enemy = Scene.Ship("Untagged", new Vector3(0, 0, 9), 180, ammo);
+		player.GetComponent<Targeting>().targets.Add(enemy);
+		Health health = enemy.GetComponent<Health>();
+		health.health = 20;
+		Run(1);
+		// The player sails up to the enemy, far from where it started.
+		player.transform.position = Vector3.zero;
+		Run(100);
+		Assert.Equal(10, health.health);
+		Run(300);
+		Assert.Equal(0, health.health);
+		Assert.False(enemy.GetComponent<PropelledShip>().isValid);
+		Assert.Equal(RigidbodyConstraints.None, enemy.GetComponent<Rigidbody>().constraints);
+	}
+
+	[Fact]
 	public void CannonBallDestroysWhatItHitsThenItself() {
 		GameObject rock = new GameObject();
 		rock.AddComponent<SphereCollider>();
@@ -138,6 +203,18 @@ public class JobTests {
 	[Fact]
 	public void CannonRangeAtSpeedTen() {
 		Assert.Equal(10.19, new GameObject().AddComponent<Cannon>().range(), 2);
+	}
+
+	[Fact]
+	public void EnemiesArriveAroundThePlayerEverySpawnTime() {
+		GameObject player = Scene.Ship("Player", new Vector3(5000, 0, 5000), 0, null);
+		GameObject enemy = Scene.Ship("Untagged", Vector3.zero, 0, null);
+		new GameObject().AddComponent<UnitMapper>().enemy_1 = enemy;
+		Run(501);
+		Vector3 offset = Object.FindObjectsOfType<Health>().Last().transform.position - player.transform.position;
+		Assert.Equal(3, Object.FindObjectsOfType<Health>().Length);
+		Assert.InRange(offset.x, 100, 999);
+		Assert.InRange(offset.z, 100, 999);
 	}
 
 	[Fact]
