@@ -104,13 +104,17 @@ namespace UnityEngine {
 			copy.transform.localPosition = transform.localPosition;
 			copy.transform.localRotation = transform.localRotation;
 			foreach(Component c in components.Skip(1)) {
-				Component n = c is MonoBehaviour ? (Component) Activator.CreateInstance(c.GetType()) : c.Clone();
-				if(n is MonoBehaviour script) {
+				Component n;
+				if(c is MonoBehaviour) {
+					n = (Component) Activator.CreateInstance(c.GetType());
 					foreach(FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 						object v = f.GetValue(c);
 						f.SetValue(n, v is IList ? Activator.CreateInstance(v.GetType(), v) : v);
 					}
-					scripts.Add(script);
+					scripts.Add((MonoBehaviour) n);
+				}
+				else {
+					n = c.Clone();
 				}
 				copy.Attach(n);
 			}
