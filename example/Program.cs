@@ -17,7 +17,7 @@ for(string line; !Host.quit && (line = Console.ReadLine()) != null;) {
 	try {
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if(words.FirstOrDefault() == "click") {
-			Host.Click(Object.FindObjectsOfType<Button>().First(b => b.gameObject.name == line.Substring(6).Trim()));
+			Host.Click(Object.FindObjectsOfType<Button>().First(b => b.gameObject.name == string.Join(" ", words.Skip(1))));
 		}
 		else {
 			int count = words.Length > 0 && int.TryParse(words[^1], out int n) ? n : 1;
