@@ -11,9 +11,9 @@ public static class DefaultTextures {
 				// to all three channels.
 				int sVar = Random.Range(-shadowVariation, shadowVariation);
 				Vector3 color3 = new Vector3(Random.Range(red - cVar, red + cVar) + sVar, Random.Range(green - cVar, green + cVar) + sVar, Random.Range(blue - cVar, blue + cVar) + sVar);
-				// Normalizing gives the colour unit length, e.g. (200, 50, 50) becomes about
-				// (0.94, 0.24, 0.24). A zero vector gives black.
-				Vector3 color4 = color3.normalized;
+				// Channels are given in 0 to 255 and scaled to 0 to 1 colour units, e.g. (200, 50, 50)
+				// becomes about (0.78, 0.2, 0.2).
+				Vector3 color4 = color3 / 255f;
 				output.SetPixel(x, y, new Color(color4.x, color4.y, color4.z));
 			}
 		}
@@ -79,7 +79,7 @@ public static class DefaultTextures {
 			for(int y = 0; y < size; y++) {
 				int sVar = Random.Range(-shadowVariation, shadowVariation);
 				Vector3 color3 = new Vector3(Random.Range(red - cVar, red + cVar) + sVar, Random.Range(green - cVar, green + cVar) + sVar, Random.Range(blue - cVar, blue + cVar) + sVar);
-				Vector3 color4 = color3.normalized;
+				Vector3 color4 = color3 / 255f;
 				output.SetPixel(x, y, new Color(color4.x, color4.y, color4.z));
 			}
 		}

@@ -81,10 +81,9 @@ public class TerrainLoader : MonoBehaviour {
 	
 	//Called by Unity on every frame just before the scene is rendered.
 	public void Update() {
-		// Time.deltaTime is already scaled, so at timeScale 1 nothing changes and at 0 the timers
-		// stand still while paused.
-		timer += Time.deltaTime * Time.timeScale;
-		timerDelete += Time.deltaTime * Time.timeScale;
+		// Time.deltaTime is already scaled, so the timers stand still while paused.
+		timer += Time.deltaTime;
+		timerDelete += Time.deltaTime;
 		//update the terrain's waves
 		foreach(TerrainSection t in terrain) {
 			if(t.mf != null && Time.timeScale != 0) {
@@ -120,7 +119,7 @@ public class TerrainLoader : MonoBehaviour {
 		loadTerrain(); //assigns new chunks
 
 		//controls the speed of the water
-		timerWater += Time.deltaTime * Time.timeScale;
+		timerWater += Time.deltaTime;
 		// The timer resets to zero, so counter rises at most once per frame and wave speed follows
 		// the frame rate.
 		if(timerWater >= .01) {

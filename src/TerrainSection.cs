@@ -105,7 +105,9 @@ public class TerrainSection : MonoBehaviour
 	public void setMeshCollider() {
 		if(this.gameObject.GetComponent<MeshCollider>() != null) {
 			MeshCollider mc = this.gameObject.GetComponent<MeshCollider>();
-			mc.sharedMesh.Clear();
+			// Clears the collider's old mesh only when it is another mesh than the one rendered.
+			if(mc.sharedMesh != null && mc.sharedMesh != this.mf.mesh)
+				mc.sharedMesh.Clear();
 			mc.sharedMesh = this.mf.mesh;
 		}
 	}

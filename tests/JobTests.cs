@@ -42,6 +42,11 @@ public class JobTests {
 		Mesh mesh = chunks[0].mf.mesh;
 		Assert.Equal(new[] { 9, 24, 9, 9 }, new[] { mesh.vertices.Length, mesh.triangles.Length, mesh.uv.Length, mesh.tangents.Length });
 		Assert.Equal(16, chunks[0].mr.material.mainTexture.width);
+		// A collider with no mesh yet, then one already sharing the rendered mesh, takes it whole.
+		MeshCollider collider = chunks[0].gameObject.AddComponent<MeshCollider>();
+		chunks[0].setMeshCollider();
+		chunks[0].setMeshCollider();
+		Assert.Equal(9, collider.sharedMesh.vertices.Length);
 		ship.transform.position = new Vector3(100, 0, 0);
 		Run(1);
 		Assert.Equal(10, Object.FindObjectsOfType<TerrainSection>().Length);
@@ -220,13 +225,13 @@ public class JobTests {
 	[Fact]
 	public void TexturesAreMadeInEachFormAndSavedAsPng() {
 		Texture2D square = DefaultTextures.getTexture(4, 200, 50, 50, 255, 10, 5);
-		Assert.InRange(square.GetPixel(3, 3).r, 0.85f, 1);
+		Assert.InRange(square.GetPixel(3, 3).r, 0.72f, 0.85f);
 		Assert.InRange(DefaultTextures.getTexture(2, .2f, .3f, .9f, 1, .05f, .05f).GetPixel(1, 1).b, 0.8f, 1);
 		Texture2D wide = DefaultTextures.getTexture(3, 5, .2f, .3f, .9f, 1, .05f, .05f);
 		Assert.InRange(wide.GetPixel(2, 4).g, 0.2f, 0.4f);
 		Assert.Equal(.5f, DefaultTextures.getPixels(2, 3, .2f, .3f, .9f, .5f, .05f, .05f)[1, 2].a);
 		Png png = Png.Open(DefaultTextures.savePNGTexture2D(8, 200, 50, 50, 255, 10, 5));
 		Assert.Equal(new[] { 8, 8 }, new[] { png.Width, png.Height });
-		Assert.InRange(png.GetPixel(7, 0).R, 215, 255);
+		Assert.InRange(png.GetPixel(7, 0).R, 185, 215);
 	}
 }
