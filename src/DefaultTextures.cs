@@ -87,7 +87,6 @@ public static class DefaultTextures {
 		output.wrapMode = TextureWrapMode.Clamp;
 		output.Apply();
 		// Returns PNG bytes; the texture itself is not returned.
-		byte[] output2 = output.EncodeToPNG();
-		return output2;
+		return output.EncodeToPNG();
 	}
 }
