@@ -81,16 +81,16 @@ public class TerrainSection : MonoBehaviour
 		this.mf.mesh.Optimize();
 		
 		//generates a pseudo texture with random variation around a blue base color
-		float defaultRed = (float) .2;
-		float defaultBlue = (float) .95;
-		float defaultGreen = (float) .3;
+		float defaultRed = .2f;
+		float defaultBlue = .95f;
+		float defaultGreen = .3f;
 		
 		float redVariance = .05f;
 		float greenVariance = .1f;
 		
 		// An xRes by zRes texture, 16 by 16 by default, is stretched over the whole chunk. Red
 		// ranges from 0.05 to 0.35 after the shadow shift.
-		Texture2D defaultTexture = DefaultTextures.getTexture (xRes, zRes, (float) defaultRed, (float) defaultGreen, (float) defaultBlue, 0.5f, redVariance, greenVariance);
+		Texture2D defaultTexture = DefaultTextures.getTexture (xRes, zRes, defaultRed, defaultGreen, defaultBlue, 0.5f, redVariance, greenVariance);
 		
 		Material m = new Material (Shader.Find ("Standard"));
 		this.mr.material = m;
