@@ -16,6 +16,6 @@ public class PauseManager : MonoBehaviour {
         // Toggles between 0 and 1 only, so any other scale becomes 0 on the first press.
         Time.timeScale = (Time.timeScale == 0) ? 1 : 0;
         // The text shows only while paused.
-        this.GetComponent<UnityEngine.UI.Text>().enabled = (Time.timeScale == 0) ? true : false;
+        this.GetComponent<UnityEngine.UI.Text>().enabled = Time.timeScale == 0;
 	}
 }
