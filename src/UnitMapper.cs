@@ -9,11 +9,11 @@ public class UnitMapper : MonoBehaviour {
 	public float spawnTime = 10f;
 	
 	private void Awake() {
-		Health[] ods = FindObjectsOfType<Health>();
-		foreach(Health d in ods) {
-			this.all.Add(d);
-			if(d.gameObject.tag == "Player") {
-				player = d.gameObject;
+		Health[] healths = FindObjectsOfType<Health>();
+		foreach(Health health in healths) {
+			this.all.Add(health);
+			if(health.gameObject.tag == "Player") {
+				player = health.gameObject;
 			}
 		}
 	}
